@@ -272,13 +272,15 @@ public class HandCalculations {
 
         switch (handType) {
             case 8:
-                // A 6-high straight beats the wheel, which sorts with the ace last (A,2,3,4,5 read
-                // as 2,3,4,5,14).
-                if (checkCards[4].GetCardFace() == 6 && currentCards[4].GetCardFace() == 14 && currentCards[3].GetCardFace() == 5) {
+                // The wheel sorts with the ace last (A,2,3,4,5 read as 2,3,4,5,14) but is the lowest
+                // straight, 5-high: every other straight beats it and it beats none. Other straights
+                // compare by their top card, where a fourth card of 5 (the wheel, or the 6-high
+                // straight, which beats only the wheel) wins nothing.
+                if (checkCards[4].GetCardFace() != 14 && currentCards[4].GetCardFace() == 14 && currentCards[3].GetCardFace() == 5) {
                     theBest = true;
-                } else if (checkCards[4].GetCardFace() == 14 && checkCards[4].GetCardFace() == 14 && checkCards[3].GetCardFace() > currentCards[3].GetCardFace()) {
+                } else if (checkCards[4].GetCardFace() == 14 && currentCards[4].GetCardFace() == 14 && checkCards[3].GetCardFace() > currentCards[3].GetCardFace()) {
                     theBest = true;
-                } else if (checkCards[4].GetCardFace() > currentCards[4].GetCardFace()) {
+                } else if (checkCards[4].GetCardFace() > currentCards[4].GetCardFace() && checkCards[3].GetCardFace() != 5) {
                     theBest = true;
                 }
                 break;
@@ -327,11 +329,11 @@ public class HandCalculations {
                 }
                 break;
             case 4:
-                if (checkCards[4].GetCardFace() == 6 && currentCards[4].GetCardFace() == 14 && currentCards[3].GetCardFace() == 5) {
+                if (checkCards[4].GetCardFace() != 14 && currentCards[4].GetCardFace() == 14 && currentCards[3].GetCardFace() == 5) {
                     theBest = true;
-                } else if (checkCards[4].GetCardFace() == 14 && checkCards[4].GetCardFace() == 14 && checkCards[3].GetCardFace() > currentCards[3].GetCardFace()) {
+                } else if (checkCards[4].GetCardFace() == 14 && currentCards[4].GetCardFace() == 14 && checkCards[3].GetCardFace() > currentCards[3].GetCardFace()) {
                     theBest = true;
-                } else if (checkCards[4].GetCardFace() > currentCards[4].GetCardFace()) {
+                } else if (checkCards[4].GetCardFace() > currentCards[4].GetCardFace() && checkCards[3].GetCardFace() != 5) {
                     theBest = true;
                 }
                 break;
