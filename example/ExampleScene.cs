@@ -42,7 +42,7 @@ public abstract class ExampleScene
         commands[command] = (takesNumber, shown, click);
     }
 
-    protected static void RunFrames()
+    public static void RunFrames()
     {
         do {
             Engine.RunFrame();
