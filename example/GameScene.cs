@@ -14,13 +14,6 @@ public class GameScene : ExampleScene
     public readonly GameManagerScript manager;
     public readonly DeckOfCards deck;
     public readonly ScoreManager score;
-    public readonly AdManager ads;
-    public readonly GameObject menuPanel;
-    public readonly GameObject gamePanel;
-    public readonly GameObject optionsPanel;
-    public readonly GameObject statsPanel;
-    public readonly GameObject winningPanel;
-    public readonly Slider difficultySlider;
     public readonly List<Text> texts = new List<Text>();
 
     private readonly PanelSwitcher switcher;
@@ -32,11 +25,11 @@ public class GameScene : ExampleScene
         Engine.LoadNewScene();
         GameObject canvas = new GameObject("Canvas");
         switcher = canvas.AddComponent<PanelSwitcher>();
-        menuPanel = Make("Menu", canvas.transform);
-        gamePanel = Make("Game", canvas.transform);
-        optionsPanel = Make("Options", canvas.transform);
-        statsPanel = Make("Stats", canvas.transform);
-        winningPanel = Make("Winning", canvas.transform);
+        GameObject menuPanel = Make("Menu", canvas.transform);
+        GameObject gamePanel = Make("Game", canvas.transform);
+        GameObject optionsPanel = Make("Options", canvas.transform);
+        GameObject statsPanel = Make("Stats", canvas.transform);
+        GameObject winningPanel = Make("Winning", canvas.transform);
         switcher.panels = new[] { menuPanel, gamePanel, optionsPanel, statsPanel, winningPanel };
 
         Transform deckStart = Place("Deck", -6f, 3f, FaceDown);
@@ -100,7 +93,7 @@ public class GameScene : ExampleScene
         stats.statsText = Label("Stats", statsPanel);
         manager.theStats = stats;
 
-        difficultySlider = Make("Difficulty slider", optionsPanel.transform).AddComponent<Slider>();
+        Slider difficultySlider = Make("Difficulty slider", optionsPanel.transform).AddComponent<Slider>();
         DifficultySlider label = optionsPanel.AddComponent<DifficultySlider>();
         label.sliderValue = Label("Difficulty", optionsPanel);
         label.thisSlider = difficultySlider;
@@ -128,7 +121,7 @@ public class GameScene : ExampleScene
 
         managers.AddComponent<GeneralController>();
         On("back", false, n => true, n => Input.PressKeyForOneFrame(KeyCode.Escape));
-        ads = managers.AddComponent<AdManager>();
+        AdManager ads = managers.AddComponent<AdManager>();
         ads.adMobAppID = "app-id-placeholder";
         ads.androidBannerAdID = "banner-unit-placeholder";
         ads.androidBannerTestID = "test-banner-unit-placeholder";

@@ -250,13 +250,6 @@ namespace UnityEngine
             set { currentRotation = value; Engine.moved = true; }
         }
 
-        public int childCount => children.Count;
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
         public Transform Find(string childName)
         {
             return children.FirstOrDefault(c => c.gameObject.name == childName);
