@@ -49,6 +49,7 @@ public class ExampleManagerScript : MonoBehaviour {
         }
 
         theDeck.ShuffleDeck();
+        StopCoroutine("CoDeal");
         StartCoroutine("CoShuffle");
     }
 
@@ -69,6 +70,7 @@ public class ExampleManagerScript : MonoBehaviour {
     public void DealButtonClick()
     {
         dealButton.interactable = false;
+        StopCoroutine("CoShuffle");
         StartCoroutine("CoDeal");
     }
 

@@ -58,6 +58,8 @@ public partial class GameManagerScript : MonoBehaviour {
     public void QuitGame()
     {
         gameInProgress = false;
+        // The deal, flop, turn and river stop here, so an abandoned hand is never scored.
+        StopAllCoroutines();
         theScore.StartNewGame();
         // Every card is sent back to the deck position at a speed high enough to arrive almost at
         // once.

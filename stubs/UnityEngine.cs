@@ -51,7 +51,7 @@ namespace UnityEngine
             foreach (MonoBehaviour behaviour in ActiveBehaviours().Where(b => b.started)) {
                 behaviour.Call("Update");
             }
-            foreach (Routine routine in routines.ToList().Where(r => time >= r.resumeAt - 1e-6)) {
+            foreach (Routine routine in routines.ToList().Where(r => routines.Contains(r) && time >= r.resumeAt - 1e-6)) {
                 routine.Step();
             }
             foreach (GameObject gameObject in destroyed) {
@@ -72,11 +72,15 @@ namespace UnityEngine
     internal class Routine
     {
         private readonly IEnumerator body;
+        internal readonly MonoBehaviour owner;
+        internal readonly string methodName;
         internal double resumeAt;
 
-        internal Routine(IEnumerator body)
+        internal Routine(IEnumerator body, MonoBehaviour owner, string methodName)
         {
             this.body = body;
+            this.owner = owner;
+            this.methodName = methodName;
         }
 
         internal void Step()
@@ -272,7 +276,17 @@ namespace UnityEngine
         public void StartCoroutine(string methodName)
         {
             MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            new Routine((IEnumerator)method.Invoke(this, null)).Step();
+            new Routine((IEnumerator)method.Invoke(this, null), this, methodName).Step();
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            Engine.routines.RemoveAll(r => r.owner == this && r.methodName == methodName);
+        }
+
+        public void StopAllCoroutines()
+        {
+            Engine.routines.RemoveAll(r => r.owner == this);
         }
 
         internal void Awaken()
