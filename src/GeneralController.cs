@@ -16,8 +16,10 @@ public class GeneralController : MonoBehaviour
 			{
 				// On Android the app is moved to the background through the current Unity activity
 				// instead of being closed.
-				AndroidJavaObject activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-				activity.Call<bool>("moveTaskToBack", true);
+				using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+				using (AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity")) {
+					activity.Call<bool>("moveTaskToBack", true);
+				}
 			} else
             {
 				Application.Quit();

@@ -506,7 +506,7 @@ namespace UnityEngine
         }
     }
 
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         private readonly string className;
 
@@ -525,6 +525,10 @@ namespace UnityEngine
         {
             Console.WriteLine("Android: " + className + "." + methodName + "(" + string.Join(", ", args) + ")");
             return default(T);
+        }
+
+        public void Dispose()
+        {
         }
     }
 
