@@ -51,7 +51,7 @@ namespace UnityEngine
             foreach (MonoBehaviour behaviour in ActiveBehaviours().Where(b => b.started)) {
                 behaviour.Call("Update");
             }
-            foreach (Routine routine in routines.ToList().Where(r => routines.Contains(r) && time >= r.resumeAt - 1e-6)) {
+            foreach (Routine routine in routines.ToList().Where(r => time >= r.resumeAt - 1e-6)) {
                 routine.Step();
             }
             foreach (GameObject gameObject in destroyed) {
