@@ -394,49 +394,49 @@ public class HandCalculations {
                 }
                 break;
             case 1:
-                CardScript unusedTempCard;
+                CardScript swapCard;
                 // Cards are reordered so the pair is at indexes 3 and 4 and the kickers at 0 to 2.
                 // For example 2,5,5,9,K becomes 2,9,K,5,5.
                 if (checkCards[3].GetCardFace() == checkCards[2].GetCardFace()) {
-                    unusedTempCard = checkCards[4];
+                    swapCard = checkCards[4];
                     checkCards[4] = checkCards[2];
-                    checkCards[2] = unusedTempCard;
+                    checkCards[2] = swapCard;
                 } else if (checkCards[2].GetCardFace() == checkCards[1].GetCardFace()) {
-                    unusedTempCard = checkCards[4];
+                    swapCard = checkCards[4];
                     checkCards[4] = checkCards[2];
-                    checkCards[2] = unusedTempCard;
+                    checkCards[2] = swapCard;
 
-                    unusedTempCard = checkCards[3];
+                    swapCard = checkCards[3];
                     checkCards[3] = checkCards[1];
-                    checkCards[1] = unusedTempCard;
+                    checkCards[1] = swapCard;
                 } else if (checkCards[1].GetCardFace() == checkCards[0].GetCardFace()) {
-                    unusedTempCard = checkCards[4];
+                    swapCard = checkCards[4];
                     checkCards[4] = checkCards[1];
                     checkCards[1] = checkCards[3];
                     checkCards[3] = checkCards[0];
                     checkCards[0] = checkCards[2];
-                    checkCards[2] = unusedTempCard;
+                    checkCards[2] = swapCard;
                 }
 
                 if (currentCards[3].GetCardFace() == currentCards[2].GetCardFace()) {
-                    unusedTempCard = currentCards[4];
+                    swapCard = currentCards[4];
                     currentCards[4] = currentCards[2];
-                    currentCards[2] = unusedTempCard;
+                    currentCards[2] = swapCard;
                 } else if (currentCards[2].GetCardFace() == currentCards[1].GetCardFace()) {
-                    unusedTempCard = currentCards[4];
+                    swapCard = currentCards[4];
                     currentCards[4] = currentCards[2];
-                    currentCards[2] = unusedTempCard;
+                    currentCards[2] = swapCard;
 
-                    unusedTempCard = currentCards[3];
+                    swapCard = currentCards[3];
                     currentCards[3] = currentCards[1];
-                    currentCards[1] = unusedTempCard;
+                    currentCards[1] = swapCard;
                 } else if (currentCards[1].GetCardFace() == currentCards[0].GetCardFace()) {
-                    unusedTempCard = currentCards[4];
+                    swapCard = currentCards[4];
                     currentCards[4] = currentCards[1];
                     currentCards[1] = currentCards[3];
                     currentCards[3] = currentCards[0];
                     currentCards[0] = currentCards[2];
-                    currentCards[2] = unusedTempCard;
+                    currentCards[2] = swapCard;
                 }
 
 
