@@ -16,9 +16,7 @@ public class AdManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        string appId = adMobAppID;
-
-        MobileAds.Initialize(appId);
+        MobileAds.Initialize(adMobAppID);
         RequestBanner();
     }
 

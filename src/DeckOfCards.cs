@@ -66,8 +66,7 @@ public class DeckOfCards : MonoBehaviour {
 
         // set random cardPos float variables for all cards
         for (int index = 0; index < cardInDeckScript.Length; index++) {
-            float tempPos = Random.value;
-            cardInDeckScript[index].SetCardPos(tempPos);
+            cardInDeckScript[index].SetCardPos(Random.value);
         }
 
         // sort cards by their random cardPos values
@@ -101,8 +100,7 @@ public class DeckOfCards : MonoBehaviour {
     public int GetCardFace(int cardPosInArray)
     {
         if (cardPosInArray >= 0 && cardPosInArray < cardInDeckScript.Length) {
-            int cardFaceValue = cardInDeckScript[cardPosInArray].GetCardFace();
-            return cardFaceValue;
+            return cardInDeckScript[cardPosInArray].GetCardFace();
         }
 
         // -1 marks an index outside the deck.
@@ -112,8 +110,7 @@ public class DeckOfCards : MonoBehaviour {
     public int GetCardSuit(int cardPosInArray)
     {
         if (cardPosInArray >= 0 && cardPosInArray < cardInDeckScript.Length) {
-            int cardSuitValue = cardInDeckScript[cardPosInArray].GetCardSuit();
-            return cardSuitValue;
+            return cardInDeckScript[cardPosInArray].GetCardSuit();
         }
 
         return -1;
