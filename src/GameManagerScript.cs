@@ -64,7 +64,7 @@ public partial class GameManagerScript : MonoBehaviour {
         // Every card is sent back to the deck position at a speed high enough to arrive almost at
         // once.
         for (int i = 0; i < 52; i++) {
-            theDeck.PositionCard(i, deckStartPos.position, deckStartPos.rotation, 1000.0f, 10000.0f); ;
+            theDeck.PositionCard(i, deckStartPos.position, deckStartPos.rotation, 1000.0f, 10000.0f);
         }
     }
 
